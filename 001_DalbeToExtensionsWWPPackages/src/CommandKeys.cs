@@ -18,10 +18,6 @@ namespace DalbeTo.Extensions.WWPPackages
         private static CommandKey cmdWWPImportTheme = new CommandKey(WWPPackage.guid, "WWPImportTheme");
         public static CommandKey CmdWWPImportTheme { get { return cmdWWPImportTheme; } }
 
-        /// <summary>
-        /// This key has a handler, ExecWWPLicenceManager, but the constructor never registers it,
-        /// so the command has no executor or status query here.
-        /// </summary>
         private static CommandKey cmdWWPLicenceManager = new CommandKey(WWPPackage.guid, "WWPLicenceManager");
         public static CommandKey CmdWWPLicenceManager { get { return cmdWWPLicenceManager; } }
 
@@ -91,10 +87,6 @@ namespace DalbeTo.Extensions.WWPPackages
         private static CommandKey cmdWWPImpactMetadata = new CommandKey(WWPPackage.guid, "WWPImpactMetadata");
         public static CommandKey CmdWWPImpactMetadata { get { return cmdWWPImpactMetadata; } }
 
-        /// <summary>
-        /// HelpTopics, TechnicalSupport and Web have handlers in CommandManager, but the
-        /// constructor registers none of these three keys.
-        /// </summary>
         private static CommandKey cmdWWPHelpTopics = new CommandKey(WWPPackage.guid, "WWPHelpTopics");
         public static CommandKey CmdWWPHelpTopics { get { return cmdWWPHelpTopics; } }
 

@@ -50,6 +50,10 @@ namespace DalbeTo.Extensions.WWPPackages
             AddCommand(CommandKeys.CmdWWPThemeUpdateV14U1, ExecWWPThemeUpdateV14U1, QueryShowThemeUpdateOptions);
             AddCommand(CommandKeys.CmdWWPImpactMetadata, ExecWWPImpactMetadata, QueryKBOpened);
             AddCommand(CommandKeys.CmdWWPAbout, ExecWWPAbout);
+            AddCommand(CommandKeys.CmdWWPHelpTopics, ExecWWPHelpTopics);
+            AddCommand(CommandKeys.CmdWWPTechnicalSupport, ExecWWPTechnicalSupport);
+            AddCommand(CommandKeys.CmdWWPWeb, ExecWWPWeb);
+            AddCommand(CommandKeys.CmdWWPLicenceManager, ExecWWPLicenceManager);
             AddCommand(CommandKeys.CmdWWPApplyAllInstances, ExecWWPApplyAllInstances, QueryKBOpened);
             AddCommand(CommandKeys.CmdWWPUpdateAllInstances, ExecWWPUpdateAllInstances, QueryKBOpened);
             AddCommand(CommandKeys.CmdWWPMarkAllInstancesAsUpdated, ExecWWPMarkAllInstancesAsUpdated, QueryKBOpened);

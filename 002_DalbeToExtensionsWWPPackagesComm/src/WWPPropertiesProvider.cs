@@ -160,9 +160,7 @@ namespace DalbeTo.Extensions.WWPPackagesCommon
             // collects both the import switch and the data access properties.
             if (objectType == this.mTrnPropertiesKey || objectType == this.mWPPropertiesKey)
             {
-				// For a web panel nothing was created above, so the definition is built with the
-				// transaction key, not the web panel key.
-				propDefinition = propDefinition ?? new Artech.Common.Properties.PropertiesDefinition(this.mTrnPropertiesKey);
+				propDefinition = propDefinition ?? new Artech.Common.Properties.PropertiesDefinition(objectType);
 
 				#region DATA ACCESS SECURITY
 

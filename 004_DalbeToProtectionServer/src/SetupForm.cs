@@ -20,9 +20,7 @@ namespace DalbeTo.ProtectionServer
         private readonly Panel m_WelcomePage;
         private readonly Panel m_SuccessPage;
         private readonly CheckBox m_OpenLicenceManager;
-        private readonly Button m_BackButton;
         private readonly Button m_NextButton;
-        private readonly Button m_CancelButton;
         private bool m_Finished;
 
         public SetupForm(bool allowReadOnly)
@@ -43,12 +41,10 @@ namespace DalbeTo.ProtectionServer
             m_SuccessPage.Controls.Add(m_OpenLicenceManager);
             m_SuccessPage.Visible = false;
 
-            m_BackButton = NewButton(Messagesja_JP.Generic_Wizzard_ButtonBack, 270);
-            m_BackButton.Enabled = false;
+            NewButton(Messagesja_JP.Generic_Wizzard_ButtonBack, 270).Enabled = false;
             m_NextButton = NewButton(Messagesja_JP.Generic_Wizzard_ButtonNext, 380);
             m_NextButton.Click += OnNext;
-            m_CancelButton = NewButton(Messagesja_JP.Generic_ButtonCancel, 490);
-            m_CancelButton.Click += delegate { Close(); };
+            NewButton(Messagesja_JP.Generic_ButtonCancel, 490).Click += delegate { Close(); };
             AcceptButton = m_NextButton;
         }
 

@@ -204,6 +204,11 @@ namespace DalbeTo.Tests
             Assert.Equal(CommandState.DisabledAndHidden, State(package, CommandKeys.CmdWWPOpenInstance, plain));
             Assert.Equal(CommandState.DisabledAndHidden, State(package, CommandKeys.CmdWWPSaveAs, new SelectionContainer(trn, plain)));
             Assert.Equal(CommandState.Enabled, State(package, CommandKeys.CmdWWPSaveAs, new SelectionContainer(null, trn, null)));
+            SelectionContainer unsupportedFirst = new SelectionContainer(new Artech.Genexus.Common.Objects.Attribute(model) { Name = "OrderDate" }, trn);
+            Assert.Equal(CommandState.DisabledAndHidden, State(package, CommandKeys.CmdWWPSaveAs, unsupportedFirst));
+            Assert.Equal(CommandState.DisabledAndHidden, State(package, CommandKeys.CmdWWPOpenInstance, unsupportedFirst));
+            Assert.Equal("", Exec(package, CommandKeys.CmdWWPSaveAs, unsupportedFirst));
+            Assert.Equal("", Exec(package, CommandKeys.CmdWWPOpenInstance, unsupportedFirst));
             Assert.Equal(CommandState.DisabledAndHidden, State(package, CommandKeys.CmdWWPOpenInstance, new SelectionContainer(new Artech.Genexus.Common.Objects.Attribute(model) { Parent = instance })));
             Assert.Equal("", Exec(package, CommandKeys.CmdWWPSaveAs, new SelectionContainer()));
             Assert.Equal("", Exec(package, CommandKeys.CmdWWPOpenInstance, null));

@@ -377,6 +377,7 @@ namespace DalbeTo.Extensions.WWPPackages
         private static KBObject GetKBObject(CommandData data)
         {
             KBObject kbObject = null;
+            bool found = false;
 
             List<KBObject> objects = GetObjects(data);
             if (objects.Count > 0)
@@ -388,10 +389,11 @@ namespace DalbeTo.Extensions.WWPPackages
                         // The check for a second object runs before the type test, so an
                         // unsupported first object still makes a later non-null object return
                         // null.
-                        if (kbObject != null)
+                        if (found)
                         {
                             return null;
                         }
+                        found = true;
                         if (obj.Type == typeof(WebPanel).GUID || obj.Type == typeof(Transaction).GUID || obj.Type == typeof(Procedure).GUID ||
                             obj.Type == typeof(DataProvider).GUID || obj.Type == typeof(DataSelector).GUID || obj.Type == typeof(SDT).GUID)
                         {

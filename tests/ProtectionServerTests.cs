@@ -117,6 +117,27 @@ namespace DalbeTo.Tests
         }
 
         [Fact]
+        public void Start_IgnoresACultureTagThatNamesNoCulture()
+        {
+            EventHandler closeWindow = delegate
+            {
+                foreach (SetupForm form in Application.OpenForms.OfType<SetupForm>().ToList())
+                {
+                    form.Dispose();
+                }
+            };
+            Application.Idle += closeWindow;
+            try
+            {
+                typeof(SetupForm).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "loc:zz-ZZ" } });
+            }
+            finally
+            {
+                Application.Idle -= closeWindow;
+            }
+        }
+
+        [Fact]
         public void Cancel_ClosesOnlyWhenConfirmed()
         {
             Open();

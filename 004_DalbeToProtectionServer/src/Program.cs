@@ -26,13 +26,19 @@ namespace DalbeTo.ProtectionServer
                     {
                         string cultureToSetUp = args[i].Trim().Substring("loc:".Length);
                         // Only a five-character tag with a dash at index 2, such as "ja-JP", is
-                        // applied; other forms are ignored silently.
+                        // applied; other forms, and tags that name no known culture, are ignored silently.
                         if (cultureToSetUp != null && cultureToSetUp.Length == 5 && cultureToSetUp[2] == '-')
                         {
-                            // UI culture picks the resource strings; both must be set before the
-                            // form is created.
-                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(cultureToSetUp);
-                            Thread.CurrentThread.CurrentCulture = new CultureInfo(cultureToSetUp);
+                            try
+                            {
+                                // UI culture picks the resource strings; both must be set before the
+                                // form is created.
+                                Thread.CurrentThread.CurrentUICulture = new CultureInfo(cultureToSetUp);
+                                Thread.CurrentThread.CurrentCulture = new CultureInfo(cultureToSetUp);
+                            }
+                            catch (CultureNotFoundException)
+                            {
+                            }
                         }
                     }
                     else if (args[i] != null && args[i].Equals("allowReadOnly", StringComparison.InvariantCultureIgnoreCase))

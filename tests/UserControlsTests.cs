@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Reflection;
 using System.Xml.XPath;
 using Artech.Genexus.Common.Parts.WebForm;
 using DalbeTo.Extensions.UserControls.CustomRenders;
@@ -57,6 +60,26 @@ namespace DalbeTo.Tests
             Assert.Contains("src=\"C:\\UC\\GridEmpowerer\\GridEmpowerer.png\"", new GridEmpowererRender(info).Render("C:\\UC"));
             Assert.Contains("src=\"C:\\UC\\GridTitlesCategories\\GridTitlesCategories.png\"", new GridTitlesCategoriesRender(info).Render("C:\\UC"));
             Assert.Contains("src=\"C:\\UC\\WorkWithPlusUtilities\\WWPUtilities.gif\"", new WorkWithPlusUtilitiesRender(info).Render("C:\\UC"));
+        }
+
+        [Fact]
+        public void WorkWithPlusRender_ShowsTheErrorPlaceholderWhenTheEventLogCannotBeWritten()
+        {
+            // Mono keeps its event log in the folder this names; a file in its way makes writing
+            // fail, as an unregistered source does without administrator rights.
+            string notAFolder = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(notAFolder, "EventLog"));
+            try
+            {
+                MethodInfo render = typeof(TabsPanel).Assembly.GetType("DalbeTo.Extensions.UserControls.ReflectionHelper")
+                    .GetMethod("RenderUCFromWorkWithPlus", BindingFlags.NonPublic | BindingFlags.Static);
+                Assert.Equal("<div><span>DalbeTo.Missing - Error when rendering.</span></div>", render.Invoke(null, new object[] { "Missing", Control() }));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+                File.Delete(notAFolder);
+            }
         }
 
         private static string Ids(TabsPanel panel)

@@ -38,7 +38,15 @@ namespace DalbeTo.Extensions.UserControls
 			}
 			catch (Exception e)
 			{
-				EventLog.WriteEntry("WorkWithPlus", String.Format("An error occurred while rendering the DalbeTo user control '{0}': {1}", ucName, e.ToString()), EventLogEntryType.Error);
+				try
+				{
+					EventLog.WriteEntry("WorkWithPlus", String.Format("An error occurred while rendering the DalbeTo user control '{0}': {1}", ucName, e.ToString()), EventLogEntryType.Error);
+				}
+				catch (Exception)
+				{
+					// The entry is lost, e.g. an unregistered source without administrator rights;
+					// the placeholder below still shows the failure.
+				}
 				result = "";
 			}
 

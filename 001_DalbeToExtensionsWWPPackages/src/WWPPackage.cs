@@ -194,17 +194,17 @@ namespace DalbeTo.Extensions.WWPPackages
 
                 // CreateInstance needs a public parameterless constructor and returns null if the
                 // type is not found, hence the check.
-                object patternOBJs = assembly.CreateInstance("DalbeTo.Patterns.WorkWithPlus.WorkWithPattern");
-                if (patternOBJs == null)
+                object pattern = assembly.CreateInstance("DalbeTo.Patterns.WorkWithPlus.WorkWithPattern");
+                if (pattern == null)
                     throw new Exception("obj DalbeTo.Patterns.WorkWithPlus.WorkWithPattern is null");
 
-                var methodGetPackageActionsInfo = patternOBJs.GetType().GetMethod("GetPackagesActions", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+                var methodGetPackageActionsInfo = pattern.GetType().GetMethod("GetPackagesActions", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
                 if (methodGetPackageActionsInfo == null)
                     throw new Exception("method GetPackagesActions is null");
 
                 // GetPackagesActions is invoked with no arguments; the returned object must expose
                 // a public instance ExecuteAction taking (int, object).
-                var packageActions = methodGetPackageActionsInfo.Invoke(patternOBJs, null);
+                var packageActions = methodGetPackageActionsInfo.Invoke(pattern, null);
                 if (packageActions == null)
                     throw new Exception("packagesActions is null");
 
@@ -217,8 +217,7 @@ namespace DalbeTo.Extensions.WWPPackages
             }
             catch (Exception ex)
             {
-                string x = ex.ToString();
-                throw new Exception("An error ocurred while executing WorkWithPlus Tools action (" + x + ")");
+                throw new Exception("An error ocurred while executing WorkWithPlus Tools action (" + ex.ToString() + ")");
             }
         }
     }

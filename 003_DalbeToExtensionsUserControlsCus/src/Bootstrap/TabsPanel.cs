@@ -63,7 +63,7 @@ namespace DalbeTo.Extensions.UserControls.CustomRenders.Bootstrap
 		public string HandleClick()
 		{
 			// Dots are stripped from the control name before any click is handled.
-			string controlName = (string)((object)ControlInfo.Properties.GetPropertyValue("ControlName"));
+			string controlName = (string)ControlInfo.Properties.GetPropertyValue("ControlName");
 			if (!String.IsNullOrEmpty(controlName) && controlName.Contains(@"."))
 			{
 				ControlInfo.Properties.SetPropertyValue("ControlName", controlName.Replace(@".", ""));

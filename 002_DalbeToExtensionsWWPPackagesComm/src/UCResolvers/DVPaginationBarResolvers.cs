@@ -54,8 +54,7 @@ namespace DalbeTo.Extensions.WWPPackagesCommon.UCResolvers
 		/// </summary>
 		public bool IsVisible(IPropertyBag properties)
 		{
-			bool rowsPerPageSelector = properties.GetPropertyValue<Boolean>("RowsPerPageSelector");
-			return rowsPerPageSelector;
+			return properties.GetPropertyValue<Boolean>("RowsPerPageSelector");
 		}
 	}
 }
